@@ -1,0 +1,8 @@
+/// <summary>
+/// Two wave phases, calm and rush.
+/// </summary>
+public enum WaveState
+{
+	CALM,
+	RUSH
+}
