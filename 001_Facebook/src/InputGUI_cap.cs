@@ -15,6 +15,6 @@ public class InputGUI_cap : MonoBehaviour
 	{
 		// Moves the stick cap by the left stick value scaled to the base radius; a stick magnitude
 		// of 1 reaches the rim.
-		transform.localPosition = TouchInput.GetStick("left") * baseRadius;
+		transform.localPosition = TouchInput.GetStick("Left") * baseRadius;
 	}
 }
