@@ -1,23 +1,14 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-public class ScoreTests
+public class ScoreTests : GameTest
 {
 	[Fact]
 	public void ScoreEntryInsertsTheScoreTakesTheTypedNameAndLoadsScene5()
 	{
-		System.Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), System.Guid.NewGuid() + ".json"));
-		StringWriter output = new StringWriter();
-		Engine.Out = output;
-		PlayerPrefs.DeleteAll();
 		PlayerPrefs.SetInt("rrHighScore0score", 50);
 		PlayerPrefs.SetInt("rrHsCurrentScore", 80);
 		PlayerPrefs.SetInt("rrHsCurrentGameID", 3);
-		Engine.RegisterScene(4, () => new GameObject("Scores").AddComponent<New_Score_Input>().guiElements = new Texture[5]);
-		Engine.RegisterScene(5, () => { });
 		Engine.Start(4);
 		Engine.Run(1);
 		Engine.Type("Ann");

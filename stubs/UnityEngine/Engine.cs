@@ -40,12 +40,18 @@ namespace UnityEngine
 			public IEnumerator routine;
 		}
 
+		/// <summary>The scene's active objects.</summary>
+		public static List<GameObject> Scene() => objects.FindAll(o => o.activeInHierarchy);
+
 		public static void RegisterScene(int index, Action build) => scenes[index] = build;
 
-		/// <summary>Builds the scene at once, as the player's start does.</summary>
+		/// <summary>Builds the scene at once, as the player's start does, with no input held.</summary>
 		public static void Start(int index)
 		{
 			quit = false;
+			Input.touches.Clear();
+			Input.axes.Clear();
+			queuedTaps.Clear();
 			Load(index);
 		}
 
