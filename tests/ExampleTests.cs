@@ -10,7 +10,7 @@ public class ExampleTests : GameTest
 	public void FromTheSplashThroughTheMenuIntoTheLevelWithTheStickHeldRight()
 	{
 		Program.Run(new StringReader("wait 3.5\ntap 1501 570\nwait 0.1\nobjects\ntouch 300 300\nwait 0.1\ntouch 500 300\nwait 2\nobjects\n"), 0);
-		string printed = output.ToString();
+		string printed = Printed;
 		Assert.Contains("scene 1 loaded", printed);
 		int level = printed.IndexOf("scene 2 loaded");
 		Assert.True(level > printed.IndexOf("scene 1 loaded"));

@@ -119,7 +119,6 @@ namespace UnityEngine
 			Starts();
 			Each("FixedUpdate");
 			Physics.Step(step);
-			Starts();
 			Each("Update");
 			foreach (Timer t in timers.ToArray())
 			{
