@@ -32,10 +32,7 @@ namespace Facebook
 
 		public void Feed(string link, string linkName, string linkCaption, string linkDescription, string picture)
 		{
-			if (IsLoggedIn)
-			{
-				Debug.Log("facebook post: " + string.Join(" | ", link, linkName, linkCaption, linkDescription, picture));
-			}
+			Debug.Log("facebook post: " + string.Join(" | ", link, linkName, linkCaption, linkDescription, picture));
 		}
 	}
 

@@ -194,14 +194,12 @@ namespace UnityEngine
 			copy.SetActive(original.activeSelf);
 			copy.transform.parent = parent;
 			map[original] = copy;
-			foreach (Component c in original.components)
+			map[original.transform] = copy.transform;
+			foreach (Component c in original.components.FindAll(c => !(c is Transform)))
 			{
-				Component made = c is Transform ? copy.transform : (Component)Activator.CreateInstance(c.GetType());
-				if (made != copy.transform)
-				{
-					made.gameObject = copy;
-					copy.components.Add(made);
-				}
+				Component made = (Component)Activator.CreateInstance(c.GetType());
+				made.gameObject = copy;
+				copy.components.Add(made);
 				map[c] = made;
 			}
 			foreach (Transform child in original.transform.children)
