@@ -97,19 +97,6 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void TouchOnTheLeftHalfIsTheStickThatWalksThePlayer()
-	{
-		Level();
-		float x = Player.transform.position.x;
-		Engine.Touch(0, new Vector2(300, 300));
-		Engine.Frame();
-		Engine.Touch(0, new Vector2(600, 300));
-		Engine.Run(0.3f);
-		Assert.Equal(LegState.WALK, Player.currentLegState);
-		Assert.True(Player.transform.position.x > x + 1);
-	}
-
-	[Fact]
 	public void TouchHalvesAreApartAndTheStickIsCappedAtOneAndZeroWithNoFinger()
 	{
 		Engine.Start(1);

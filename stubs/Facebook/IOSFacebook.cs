@@ -41,8 +41,7 @@ namespace Facebook
 	{
 		public enum IfNotExist
 		{
-			AddNew,
-			ReturnNull
+			AddNew
 		}
 
 		static GameObject sdk;
@@ -54,7 +53,7 @@ namespace Facebook
 				sdk = new GameObject("Facebook SDK");
 			}
 			T component = sdk.GetComponent<T>();
-			return component == null && ifNotExist == IfNotExist.AddNew ? sdk.AddComponent<T>() : component;
+			return component == null ? sdk.AddComponent<T>() : component;
 		}
 	}
 }

@@ -263,7 +263,7 @@ namespace UnityEngine
 		{
 			foreach (Behaviour b in Behaviours())
 			{
-				if (b.started && b.enabled)
+				if (b.started)
 				{
 					GUI.Reset();
 					Call(b, message);

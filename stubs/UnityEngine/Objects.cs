@@ -178,7 +178,7 @@ namespace UnityEngine
 			}
 			copy.transform.localPosition = position;
 			copy.transform.localRotation = rotation;
-			foreach (object made in new List<object>(map.Values))
+			foreach (object made in map.Values)
 			{
 				if (made is Component c)
 				{

@@ -47,13 +47,12 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public bool isKinematic;
-		public float mass = 1;
 
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			if (!isKinematic)
 			{
-				velocity += (mode == ForceMode.Impulse ? force : force * Time.deltaTime) / mass;
+				velocity += mode == ForceMode.Impulse ? force : force * Time.deltaTime;
 			}
 		}
 	}
