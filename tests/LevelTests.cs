@@ -99,7 +99,7 @@ public class LevelTests : GameTest
 	[Fact]
 	public void TouchHalvesAreApartAndTheStickIsCappedAtOneAndZeroWithNoFinger()
 	{
-		Engine.Start(1);
+		Level();
 		Engine.Touch(0, new Vector2(300, 300));
 		Engine.Touch(1, new Vector2(1500, 300));
 		Engine.Frame();
