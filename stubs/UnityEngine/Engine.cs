@@ -122,14 +122,13 @@ namespace UnityEngine
 			Each("Update");
 			foreach (Timer t in timers.ToArray())
 			{
-				if (t.due <= time + 1e-4)
+				if (t.due <= time + 1e-4 && timers.Remove(t) && !t.owner.destroyed)
 				{
-					timers.Remove(t);
-					if (!t.owner.destroyed && t.invoke != null)
+					if (t.invoke != null)
 					{
 						Call(t.owner, t.invoke);
 					}
-					else if (!t.owner.destroyed)
+					else
 					{
 						Resume(t);
 					}

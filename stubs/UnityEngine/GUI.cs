@@ -41,7 +41,7 @@ namespace UnityEngine
 
 		static bool Draw(Rect position, string text, Texture image, bool button)
 		{
-			Vector3 min = matrix.MultiplyPoint(new Vector3(position.x, position.y)), max = matrix.MultiplyPoint(new Vector3(position.x + position.width, position.y + position.height));
+			Vector3 min = matrix.MultiplyPoint(new Vector3(position.x, position.y, 0)), max = matrix.MultiplyPoint(new Vector3(position.x + position.width, position.y + position.height, 0));
 			Rect onScreen = new Rect(min.x, min.y, max.x - min.x, max.y - min.y);
 			Engine.drawn.Add(new Drawn { rect = onScreen, text = text, texture = image?.name, color = color, button = button });
 			int tap = button ? Engine.taps.FindIndex(onScreen.Contains) : -1;

@@ -76,13 +76,13 @@ namespace UnityEngine
 			return found;
 		}
 
-		public void SendMessage(string methodName)
+		public void SendMessage(string methodName, params object[] args)
 		{
 			foreach (Component c in components.ToArray())
 			{
 				if (c is MonoBehaviour)
 				{
-					Engine.Call(c, methodName);
+					Engine.Call(c, methodName, args);
 				}
 			}
 		}

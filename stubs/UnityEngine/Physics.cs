@@ -39,7 +39,6 @@ namespace UnityEngine
 
 	public enum ForceMode
 	{
-		Force,
 		Impulse
 	}
 
@@ -52,7 +51,7 @@ namespace UnityEngine
 		{
 			if (!isKinematic)
 			{
-				velocity += mode == ForceMode.Impulse ? force : force * Time.deltaTime;
+				velocity += force;
 			}
 		}
 	}
@@ -143,19 +142,8 @@ namespace UnityEngine
 			touching = now;
 			foreach ((Collider a, Collider b) in began)
 			{
-				Enter(a, b);
-				Enter(b, a);
-			}
-		}
-
-		static void Enter(Collider self, Collider other)
-		{
-			foreach (Component c in self.gameObject.components.ToArray())
-			{
-				if (c is MonoBehaviour)
-				{
-					Engine.Call(c, "OnTriggerEnter", other);
-				}
+				a.gameObject.SendMessage("OnTriggerEnter", b);
+				b.gameObject.SendMessage("OnTriggerEnter", a);
 			}
 		}
 	}
