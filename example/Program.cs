@@ -4,6 +4,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Program
 {
@@ -32,6 +33,14 @@ public static class Program
 					foreach (Drawn d in Engine.drawn)
 					{
 						Engine.Out.WriteLine(d);
+					}
+					foreach (GameObject o in Engine.Scene())
+					{
+						Text text = o.GetComponent<Text>();
+						if (text != null)
+						{
+							Engine.Out.WriteLine("text \"" + text.text.Replace("\n", "\\n") + "\"");
+						}
 					}
 					break;
 				case "objects":

@@ -70,7 +70,7 @@ public static class Scenes
 		Animation legs = model.AddComponent<Animation>();
 		foreach (string clip in new[] { "Idle", "Walk", "Launch" })
 		{
-			legs.AddClip(new AnimationClip { length = 1 }, clip);
+			legs.AddClip(new AnimationClip(), clip);
 		}
 		GameObject stick = Make("Stick Icon", new Vector3(0, -3, 0));
 		stick.AddComponent<InputGUI_align>().offset = 1.5f;
@@ -88,6 +88,7 @@ public static class Scenes
 		Player_Score score = player.AddComponent<Player_Score>();
 		score.chunkParticles = Child(player, "Chunks").AddComponent<ParticleSystem>();
 		score.scoreBg = new Texture("scoreBg");
+		score.scoreSkin = new GUIStyle { name = "scoreSkin" };
 		player.AddComponent<Lives>();
 
 		// The start trigger around the player, the wall of oil behind it, and the waves.
@@ -107,7 +108,7 @@ public static class Scenes
 		GameObject fat = Prefab("Algae", "Energy");
 		Sphere(fat, 0.3f, true);
 		fat.AddComponent<Fat_beh>().singleBitObject = bit;
-		AnimationClip fade = new AnimationClip { length = 0.5f };
+		AnimationClip fade = new AnimationClip();
 		fade.AddEvent(new AnimationEvent { time = 0.5f, functionName = "DestroySelf" });
 		fat.AddComponent<Animation>().AddClip(fade, "FatFade");
 		GameObject enemy = Prefab("Enemy", "Enemy");

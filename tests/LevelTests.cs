@@ -376,7 +376,7 @@ public class LevelTests : GameTest
 		GameObject core = new GameObject("Core");
 		core.transform.parent = leg.transform;
 		core.AddComponent<CoxaCore>();
-		AnimationClip clip = new AnimationClip { length = 0.1f };
+		AnimationClip clip = new AnimationClip();
 		clip.AddEvent(new AnimationEvent { time = 0.1f, functionName = "DestroyParent" });
 		Animation animation = core.AddComponent<Animation>();
 		animation.AddClip(clip, "Break");

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Facebook;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class ScreenTests : GameTest
@@ -173,13 +172,12 @@ public class ScreenTests : GameTest
 	}
 
 	[Fact]
-	public void ScoreListWritesTheTenNamesIntoItsText()
+	public void ScoreListWritesTheTenNamesIntoItsTextThatTheScreenShows()
 	{
 		SaveTable();
 		LastGame(95, 3);
-		Engine.Start(7);
-		Engine.Frame();
-		Assert.Equal("N0\n-Type your name here-\nN1\nN2\nN3\nN4\nN5\nN6\nN7\nN8\n", Find<Text>().text);
+		Program.Run(new System.IO.StringReader("wait 0.1\nscreen\n"), 7);
+		Assert.Contains("text \"N0\\n-Type your name here-\\nN1\\nN2\\nN3\\nN4\\nN5\\nN6\\nN7\\nN8\\n\"", Printed);
 		Assert.Equal(95, PlayerPrefs.GetInt("rrHighScore1score"));
 	}
 

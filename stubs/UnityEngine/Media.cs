@@ -49,7 +49,6 @@ namespace UnityEngine
 
 	public class AnimationClip : Object
 	{
-		public float length;
 		internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
 		public void AddEvent(AnimationEvent evt) => events.Add(evt);
 	}
