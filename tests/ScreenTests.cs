@@ -176,9 +176,11 @@ public class ScreenTests : GameTest
 	{
 		SaveTable();
 		LastGame(95, 3);
-		Program.Run(new System.IO.StringReader("wait 0.1\nscreen\n"), 7);
-		Assert.Contains("text \"N0\\n-Type your name here-\\nN1\\nN2\\nN3\\nN4\\nN5\\nN6\\nN7\\nN8\\n\"", Printed);
+		Program.Run(new System.IO.StringReader("wait 0.1\nscreen\ntype Ann\nwait 0.1\nscreen\n"), 7);
+		Assert.Contains("text \"N0\\n<color=#ff5900ff>-Type your name here-</color>\\nN1\\nN2\\nN3\\nN4\\nN5\\nN6\\nN7\\nN8\\n\"", Printed);
+		Assert.Contains("text \"N0\\n<color=#ff5900ff>Ann</color>\\nN1\\nN2\\nN3\\nN4\\nN5\\nN6\\nN7\\nN8\\n\"", Printed);
 		Assert.Equal(95, PlayerPrefs.GetInt("rrHighScore1score"));
+		Assert.Equal("Ann", PlayerPrefs.GetString("rrHighScore1name"));
 	}
 
 	[Fact]

@@ -27,6 +27,12 @@ public class Score_Displayer : MonoBehaviour
 		CheckScorePosition();
 	}
 	
+	// Runs every frame, so the name follows what is typed while the keyboard is open.
+	void Update ()
+	{
+		CheckScorePosition();
+	}
+	
 	/// <summary>
 	/// Awake runs before Start, so the table is already loaded and the new score inserted when
 	/// CheckScorePosition runs.
@@ -116,8 +122,8 @@ public class Score_Displayer : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Runs once from Start, so the name saved here is whatever text the keyboard holds at the
-	/// moment it opens.
+	/// Runs from Start and every frame, so the name saved here is whatever text the keyboard holds
+	/// at the time.
 	/// </summary>
 	public void CheckScorePosition()
 	{
@@ -138,6 +144,7 @@ public class Score_Displayer : MonoBehaviour
 			}
 		}
 		
+		text.text = "";
 		for(int i = 0; i < numberOfHighScores; i++)
 		{
 			// GUI.color only affects immediate-mode GUI drawing, not the Text component filled
@@ -150,8 +157,8 @@ public class Score_Displayer : MonoBehaviour
 			{
 				GUI.color = Color.white;
 			}
-			// Appends to the existing text, so each call adds another ten lines.
-			text.text = text.text + playerScore[i].name + "\n";
+			// Rich text marks the new row in the same orange.
+			text.text = text.text + (i == newHighScorePosition ? "<color=#ff5900ff>" + playerScore[i].name + "</color>" : playerScore[i].name) + "\n";
 			
 		}
 	}
