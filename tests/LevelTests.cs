@@ -245,7 +245,9 @@ public class LevelTests : GameTest
 		GameObject[] algae = Named("Algae(Clone)").Where(a => FromFirstPlatform(a) < 6).ToArray();
 		Assert.True(algae.Length >= 30);
 		Assert.All(algae, a => Assert.InRange(FromFirstPlatform(a), 3.99f, 4.71f));
-		Assert.InRange(Named("Enemy(Clone)").Count(e => FromFirstPlatform(e) < 6), 4, 6);
+		GameObject[] enemies = Named("Enemy(Clone)").Where(e => FromFirstPlatform(e) < 6).ToArray();
+		Assert.InRange(enemies.Length, 4, 6);
+		Assert.All(enemies, e => Assert.DoesNotContain(enemies, o => o != e && (o.transform.position - e.transform.position).magnitude < 2));
 		Level(0);
 		Assert.DoesNotContain(Named("Enemy(Clone)"), e => FromFirstPlatform(e) < 6);
 	}

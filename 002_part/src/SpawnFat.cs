@@ -115,7 +115,7 @@ public class SpawnFat : MonoBehaviour
 					newBit.transform.up = hit.normal;
 					// Rotation only happens on a hit, so a miss retries the same direction for the
 					// next enemy.
-					spawnVector = Quaternion.Euler(0,0,i*360/amntToSpwn)*spawnVector;
+					spawnVector = Quaternion.Euler(0,0,360/amntToSpwn)*spawnVector;
 				}
 			}
 		}
