@@ -26,19 +26,15 @@ public class BlockingWall : MonoBehaviour
             float currentSpeed = baseSpeed + Mathf.Clamp01(activeTimer / speedRampDuration) * (maxSpeed - baseSpeed);
 
             // Move the wall
-            float x;
             Vector3 v = transform.position;
-            x = v.x + currentSpeed * Time.deltaTime;
-            v.x = x;
+            v.x = v.x + currentSpeed * Time.deltaTime;
             transform.position = v;
             // Never lets the wall fall more than 21 units behind the player; it snaps forward to
             // that gap.
             if (player.transform.position.x - transform.position.x > 21)
             {
-                float x1;
                 Vector3 v1 = transform.position;
-                x1 = player.transform.position.x - 21;
-                v1.x = x1;
+                v1.x = player.transform.position.x - 21;
                 transform.position = v1;
             }
         }

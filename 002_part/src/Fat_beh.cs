@@ -12,16 +12,12 @@ public class Fat_beh : MonoBehaviour
 	    transform.Rotate(0, 0, Random.Range(0, 360));
 	    if(Random.Range(0,2) != 0)
 	    {
-	    float x;
         Vector3 v = transform.localScale;
-        x = transform.localScale.x * -1;
-        v.x = x;
+        v.x = transform.localScale.x * -1;
         transform.localScale = v;
 	    }
-	    float z;
         Vector3 v1 = transform.position;
-        z = Random.Range(-0.5f, 0.5f);
-        v1.z = z;
+        v1.z = Random.Range(-0.5f, 0.5f);
         transform.position = v1;
     }
 
@@ -34,7 +30,7 @@ public class Fat_beh : MonoBehaviour
     {
         if (other.tag == "Player")
         {
-            Animation a = (Animation)GetComponentInChildren(typeof(Animation));
+            Animation a = GetComponentInChildren<Animation>();
             a.Play("FatFade");
             // Disables the collider so the fade plays only once per contact.
             GetComponent<Collider>().enabled = false;

@@ -33,12 +33,10 @@ public class FollowCamera_beh : MonoBehaviour
         	camTargetPos.z = zoomedZ;
 			camTargetPos.y = target.transform.position.y;
 			
-			float x;
 	        Vector3 v = transform.position;
 	        // Each step moves a fixed fraction of the remaining gap, so motion eases out; zoomed
 	        // tracking at 0.08 is faster than normal at 0.025.
-	        x = transform.position.x + zoomSpeed * (camTargetPos.x - transform.position.x);
-	        v.x = x;
+	        v.x = transform.position.x + zoomSpeed * (camTargetPos.x - transform.position.x);
 	        transform.position = v;
 	        GetComponent<Camera>().fieldOfView = GetComponent<Camera>().fieldOfView + (zoomSpeed * (zoomedFOV - GetComponent<Camera>().fieldOfView));
 		}
@@ -49,25 +47,19 @@ public class FollowCamera_beh : MonoBehaviour
 			// vertically.
 			camTargetPos.y = 0;
 
-            float x;
             Vector3 v = transform.position;
-            x = transform.position.x + (trackSpeed * (camTargetPos.x - transform.position.x));
-            v.x = x;
+            v.x = transform.position.x + (trackSpeed * (camTargetPos.x - transform.position.x));
             transform.position = v;
             GetComponent<Camera>().fieldOfView = GetComponent<Camera>().fieldOfView + (zoomSpeed * (defaultFOV - GetComponent<Camera>().fieldOfView));
 		}
         
-        float y1;
         Vector3 v1 = transform.position;
         // Height and depth ease toward their targets at zoomSpeed in both modes.
-        y1 = transform.position.y + zoomSpeed * (camTargetPos.y - transform.position.y);
-        v1.y = y1;
+        v1.y = transform.position.y + zoomSpeed * (camTargetPos.y - transform.position.y);
         transform.position = v1;
 
-        float z;
         Vector3 v2 = transform.position;
-        z = transform.position.z + zoomSpeed * (camTargetPos.z - transform.position.z);
-        v2.z = z;
+        v2.z = transform.position.z + zoomSpeed * (camTargetPos.z - transform.position.z);
         transform.position = v2;
 	}
 

@@ -19,28 +19,22 @@ public class FollowPosition : MonoBehaviour
         // keep their own value.
         if (followX)
         {
-        	float x;
             Vector3 v = transform.position;
-            x = targetObject.transform.position.x;
-            v.x = x;
+            v.x = targetObject.transform.position.x;
             transform.position = v;
 
         }
 
         if (followY)
         {
-            float y;
             Vector3 v = transform.position;
-            y = targetObject.transform.position.y;
-            v.y = y;
+            v.y = targetObject.transform.position.y;
             transform.position = v;
         }
         if (followZ)
         {
-            float z;
             Vector3 v = transform.position;
-            z = targetObject.transform.position.z;
-            v.z = z;
+            v.z = targetObject.transform.position.z;
             transform.position = v;
         }
     }

@@ -25,10 +25,8 @@ public class GroundedEnemy : MonoBehaviour
     public virtual void Update()
     {
     	// Pins the visible body to depth 0 every frame.
-    	float z2 = 0.0f;
         Vector3 v2 = transform.position;
-        z2 = 0.0f;
-        v2.z = z2;
+        v2.z = 0.0f;
         transform.position = v2;
         Vector3 lastActualPosition = actualPosition;
         // Tangent along the ground, found by turning the current up vector 90 degrees.

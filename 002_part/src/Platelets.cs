@@ -29,61 +29,45 @@ public class Platelets : MonoBehaviour
             {
                 // Integer ranges exclude their maximum, so the x gap is 14 to 21.
                 lastPlatform = (GameObject)Object.Instantiate(platform[Random.Range(0, platform.Length)], lastPlatform.transform.position + new Vector3(Random.Range(14, 22), Random.Range(-6, 0), 0), Quaternion.identity);
-				float z;
                 Vector3 v = lastPlatform.transform.position;
-                z = Random.Range(randomNear, randomFar);
-                v.z = z;
+                v.z = Random.Range(randomNear, randomFar);
                 lastPlatform.transform.position = v;
 				lastPlatform.transform.Rotate(Random.Range(0, 360), Random.Range(0, 360), Random.Range(0, 360));
                 // Upper platforms are scaled uniformly by 0.5 to 1, lower ones by 0.8 to 1.
                 platScale = Random.Range(0.5f, 1);
                 
-                float x2;
                 Vector3 v2 = lastPlatform.transform.localScale;
-                x2 = lastPlatform.transform.localScale.x * platScale;
-                v2.x = x2;
+                v2.x = lastPlatform.transform.localScale.x * platScale;
                 lastPlatform.transform.localScale = v2;
                 
-                float y;
                 Vector3 v3 = lastPlatform.transform.localScale;
-                y = lastPlatform.transform.localScale.y * platScale;
-                v3.y = y;
+                v3.y = lastPlatform.transform.localScale.y * platScale;
                 lastPlatform.transform.localScale = v3;
 	            
-                float z2;
                 Vector3 v4 = lastPlatform.transform.localScale;
-                z2 = lastPlatform.transform.localScale.z * platScale;
-                v4.z = z2;
+                v4.z = lastPlatform.transform.localScale.z * platScale;
                 lastPlatform.transform.localScale = v4;
             }
             else
             {
                 lastPlatform = (GameObject)Object.Instantiate(platform[Random.Range(0, platform.Length)], lastPlatform.transform.position + new Vector3(Random.Range(14, 22), Random.Range(6, 0), 0), Quaternion.identity);
-                float z;
                 Vector3 v = lastPlatform.transform.position;
-                z = Random.Range(randomNear, randomFar);
-                v.z = z;
+                v.z = Random.Range(randomNear, randomFar);
                 lastPlatform.transform.position = v;
                 platScale = Random.Range(0.8f, 1);
                 // Lower platforms rotate only about z, unlike upper ones which tumble on all axes.
                 lastPlatform.transform.Rotate(0, 0, Random.Range(0, 360));
                 
-                float x2;
                 Vector3 v2 = lastPlatform.transform.localScale;
-                x2 = lastPlatform.transform.localScale.x * platScale;
-                v2.x = x2;
+                v2.x = lastPlatform.transform.localScale.x * platScale;
                 lastPlatform.transform.localScale = v2;
                 
-                float y;
                 Vector3 v3 = lastPlatform.transform.localScale;
-                y = lastPlatform.transform.localScale.y * platScale;
-                v3.y = y;
+                v3.y = lastPlatform.transform.localScale.y * platScale;
                 lastPlatform.transform.localScale = v3;
 	            
-                float z2;
                 Vector3 v4 = lastPlatform.transform.localScale;
-                z2 = lastPlatform.transform.localScale.z * platScale;
-                v4.z = z2;
+                v4.z = lastPlatform.transform.localScale.z * platScale;
                 lastPlatform.transform.localScale = v4;
             }
         }

@@ -95,7 +95,6 @@ namespace UnityEngine
 		public string tag => gameObject.tag;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-		public Component GetComponentInChildren(Type type) => gameObject.GetComponentInChildren(type);
 	}
 
 	public class Behaviour : Component
