@@ -11,7 +11,7 @@ public class Score_Displayer : MonoBehaviour
 
 	public int newHighScorePosition;
 	
-	private TouchScreenKeyboard keyboardOver;
+	private TouchScreenKeyboard keyboard;
 	private bool bCanEnterName;
 	public Highscore[] playerScore = new Highscore[10];
 	
@@ -131,12 +131,12 @@ public class Score_Displayer : MonoBehaviour
 		{
 			if(!bCanEnterName)
 			{
-				keyboardOver = TouchScreenKeyboard.Open(newName, TouchScreenKeyboardType.Default);
+				keyboard = TouchScreenKeyboard.Open(newName, TouchScreenKeyboardType.Default);
 				bCanEnterName = true;
 			}
-			if(keyboardOver != null)
+			if(keyboard != null)
 			{
-				newName = keyboardOver.text;
+				newName = keyboard.text;
 				
 				PlayerPrefs.SetString("rrHighScore" + newHighScorePosition + "name", newName);
 				playerScore[newHighScorePosition].name = newName;
